@@ -94,11 +94,6 @@ public class Health : MonoBehaviour
             // The profile value overrides the local one each frame for the player.
             currentHealth = GameManager.gmInstance.myContainer.players[GameManager.gmInstance.myContainer.currentIndex].GetHealth();
         }
-
-        if (currentHealth <= 0)
-        {
-            Death();
-        }
     }
 
     public void LoadManagerData()
