@@ -55,12 +55,13 @@ public class DataManager : MonoBehaviour
         // saved are dropped.
         LoadManagerData();
 
-        // -1 means no profile is selected; play and delete stay disabled until SelectProfile sets
-        // an index.
+        // -1 means no profile is selected; play, delete and the name field stay disabled until
+        // SelectProfile sets an index.
         playerIndex = -1;
 
         playButton.interactable = false;
         deleteButton.interactable = false;
+        nameField.interactable = false;
 
         DeleteConfirmationPanel.SetActive(false);
         CharacterModels[0].SetActive(false);
@@ -118,9 +119,10 @@ public class DataManager : MonoBehaviour
         CharacterModels[2].SetActive(false);
         CharacterModels[localContainer.players[localContainer.currentIndex].GetPlayerClass()].SetActive(true);
 
-        //allow play and delete button if a profile is selected
+        //allow play and delete button and the name field if a profile is selected
         playButton.interactable = true;
         deleteButton.interactable = true;
+        nameField.interactable = true;
     }
 
     public void ClearData()
@@ -135,7 +137,7 @@ public class DataManager : MonoBehaviour
         CharacterModels[1].SetActive(false);
         CharacterModels[2].SetActive(false);
 
-        playerIndex = 0;
+        playerIndex = -1;
     }
 
     public void YesDelete()
@@ -148,7 +150,7 @@ public class DataManager : MonoBehaviour
 
             UpdateProfileButtons();
             ClearData();
-            playerIndex = 0;
+            playerIndex = -1;
 
             LoadManagerData();
 
@@ -157,6 +159,7 @@ public class DataManager : MonoBehaviour
 
             playButton.interactable = false;
             deleteButton.interactable = false;
+            nameField.interactable = false;
         }
     }
 
@@ -213,17 +216,23 @@ public class DataManager : MonoBehaviour
         UpdateProfileButtons();
     }
 
-    /// <summary>
-    /// This does not call UpdateProfileButtons, so the color reaches disk with the next change that
-    /// saves.
-    /// </summary>
     public void ChangeColor(int changeColor)
     {
+        if (playerIndex < 0) //no profile selected
+        {
+            return;
+        }
         localContainer.players[playerIndex].SetColor(changeColor);
+
+        UpdateProfileButtons();
     }
 
     public void ChangeShape(int changeShape)
     {
+        if (playerIndex < 0) //no profile selected
+        {
+            return;
+        }
         localContainer.players[playerIndex].SetShape(changeShape);
 
         UpdateProfileButtons();
@@ -231,6 +240,10 @@ public class DataManager : MonoBehaviour
 
     public void ChangeClass(int changeClass)
     {
+        if (playerIndex < 0) //no profile selected
+        {
+            return;
+        }
         localContainer.players[playerIndex].SetPlayerClass(changeClass);
 
         if (localContainer.players[localContainer.currentIndex].GetPlayerClass() == 0)
@@ -257,6 +270,10 @@ public class DataManager : MonoBehaviour
 
     public void ChangeConst(int changeConst)
     {
+        if (playerIndex < 0) //no profile selected
+        {
+            return;
+        }
         // The current value is parsed from the label, which SelectProfile and ClearData set as a
         // whole number. Only +1 and -1 act, and the stat stays within 0 to 10: at 10, +1 does
         // nothing.
@@ -285,6 +302,10 @@ public class DataManager : MonoBehaviour
 
     public void ChangeDex(int changeDex)
     {
+        if (playerIndex < 0) //no profile selected
+        {
+            return;
+        }
         // Same 0 to 10 rule and label parsing as ChangeConst.
         int tempNum = int.Parse(DexText.text);
         if (changeDex == 1)
@@ -311,6 +332,10 @@ public class DataManager : MonoBehaviour
 
     public void ChangeStr(int changeStr)
     {
+        if (playerIndex < 0) //no profile selected
+        {
+            return;
+        }
         // Same 0 to 10 rule and label parsing as ChangeConst.
         int tempNum = int.Parse(StrText.text);
         if (changeStr == 1)

@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
 
 
         //attack
-        if (attackInput == 1 && Time.time > attackTimeStamp + attackRate)
+        if (attackInput == 1 && Time.time > attackTimeStamp + attackRate && playerState == PlayerState.Default)
         {
             Debug.Log("Attacking");
             Attack();

@@ -66,6 +66,9 @@ public class TitleTests : GameTest
         game.Command("profile 0");
         Assert.Contains("Slot0 Label: Hero", game.Command("name Hero"));
         Assert.Equal("Hero", Saved().players[0].GetName());
+
+        game = new Game();
+        Assert.StartsWith("The name field is locked.", game.Command("name Nobody"));
     }
 
     [Fact]
@@ -96,14 +99,14 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T7_ShapeIsSavedAtOnceAndColorWithTheNextSavingChange()
+    public void T7_ColorAndShapeAreSavedAtOnce()
     {
         Game game = new Game();
         game.Command("profile 0");
         game.Command("color 3");
-        Assert.Equal(0, Saved().players[0].GetColor());
+        Assert.Equal(3, Saved().players[0].GetColor());
         game.Command("shape 2");
-        Assert.Equal((3, 2), (Saved().players[0].GetColor(), Saved().players[0].GetShape()));
+        Assert.Equal(2, Saved().players[0].GetShape());
     }
 
     [Fact]
@@ -123,6 +126,16 @@ public class TitleTests : GameTest
         Assert.Equal("Profile2", Assert.Single(Saved().players).GetName());
         Assert.Contains("Slot0 Label: Profile2\nSlot1 Label: Add Profile", screen);
         Assert.Contains("Shown: \nClickable: Slot0, Slot1, Exit", screen);
+
+        // With no profile selected after deleting the last one, edits change no profile.
+        game.Command("profile 1");
+        game.Command("delete");
+        game.Command("yes");
+        Assert.DoesNotContain("Exception", game.Command("class 2"));
+        game.Command("con +");
+        Assert.StartsWith("The name field is locked.", game.Command("name Ghost"));
+        Profile kept = Assert.Single(Saved().players);
+        Assert.Equal(("Profile2", 0, 0), (kept.GetName(), kept.GetPlayerClass(), kept.GetCon()));
     }
 
     [Fact]
