@@ -20,7 +20,7 @@ public class Spawner : MonoBehaviour
     {
         LoadManagerData();
         // The class index picks the prefab, so it must be 0 to 2 and within CharacterModels.
-        GameObject characterInstace = Instantiate(CharacterModels[GameManager.gmInstance.myContainer.players[GameManager.gmInstance.myContainer.currentIndex].GetPlayerClass()], transform);
+        Instantiate(CharacterModels[GameManager.gmInstance.myContainer.players[GameManager.gmInstance.myContainer.currentIndex].GetPlayerClass()], transform);
 
         // Labels follow the same 0 to 2 order as Profile.PlayerClass.
         if (GameManager.gmInstance.myContainer.players[GameManager.gmInstance.myContainer.currentIndex].GetPlayerClass() == 0)

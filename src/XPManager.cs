@@ -90,7 +90,7 @@ public class XPManager : MonoBehaviour
 
     }
 
-    //Incremenent player level by one and dependent on class type, increase stat
+    //Increment player level by one and dependent on class type, increase stat
     public void LevelUp()
     {
         currentLevel += 1;
@@ -100,7 +100,6 @@ public class XPManager : MonoBehaviour
         // Each level-up multiplies the threshold by 1.2, so a maxXP of 100 becomes 120, then 144;
         // it is stored unrounded as a float.
         maxXP = maxXP * 1.2f;
-        var levelCheck = Random.Range(1, 3);
 
         // Classes 0, 1 and 2 each put 2 points into one stat and 1 into the others. Any other
         // class keeps the previous increase values, which are zero until a level-up has set them.

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Vector3, Quaternion, Mathf and Random, plain math with only the
+// Stand-in for the Unity engine: Vector3, Quaternion and Mathf, plain math with only the
 // members that the game's scripts, the host and the stand-in itself use.
 using System;
 
@@ -96,13 +96,5 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Round(float f) => (float)Math.Round(f);
-    }
-
-    public static class Random
-    {
-        static readonly System.Random source = new System.Random();
-
-        // The maximum is exclusive, as in Unity's int overload.
-        public static int Range(int minInclusive, int maxExclusive) => source.Next(minInclusive, maxExclusive);
     }
 }
