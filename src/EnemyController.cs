@@ -53,7 +53,7 @@ public class EnemyController : MonoBehaviour
 
         attackRate = 2.0f;
         // Starting at minus the attack rate lets the first hit land as soon as contact begins.
-        attackTimeStamp = -2.0f;
+        attackTimeStamp = -attackRate;
 
         xpValue = 500.0f;
     }

@@ -29,7 +29,7 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// A negative start lets the first attack fire immediately.
     /// </summary>
-    private const float baseAttackTimeStamp = -0.5f;
+    private const float baseAttackTimeStamp = -baseAttackRate;
     private const float baseHealth = 100.0f;
 
     private float movementSpeed; 
