@@ -35,14 +35,14 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P1_TheSpawnerShowsTheProfilesClassModelNameAndStats()
+    public void TheSpawnerShowsTheProfilesClassModelNameAndStats()
     {
         string screen = Play("class 1", "name Vex", "dex +");
         Assert.Contains("Class: Rogue\nCharacter Name: Vex\nCon: 0\nStr: 0\nDex: 1\nShown: Rogue(Clone)", screen);
     }
 
     [Fact]
-    public void P2_TheAxesMoveAndTurnThePlayerFasterWithDex()
+    public void TheAxesMoveAndTurnThePlayerFasterWithDex()
     {
         Play("dex +", "dex +", "dex +", "dex +", "dex +");
         game.Command("w 60");
@@ -54,7 +54,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P3_FireHitsEachEnemyInReachWithStrengthAtMostEveryHalfSecond()
+    public void FireHitsEachEnemyInReachWithStrengthAtMostEveryHalfSecond()
     {
         Play("str +", "str +", "str +", "str +", "str +");
         Find("Enemy 1").position = new Vector3(0, 0, 1.9f);
@@ -69,7 +69,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P4_EnemiesChaseWhenNearOrHurtAndHitOnContactEveryTwoSeconds()
+    public void EnemiesChaseWhenNearOrHurtAndHitOnContactEveryTwoSeconds()
     {
         Play();
         game.Command("wait 60");
@@ -90,7 +90,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P5_HealthComesFromTheProfileAndBarsAndLabelsFollow()
+    public void HealthComesFromTheProfileAndBarsAndLabelsFollow()
     {
         game.Command("profile 0");
         Current.SetHealth(60);
@@ -102,7 +102,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P6_AKillGivesItsXPOnce()
+    public void AKillGivesItsXPOnce()
     {
         Play();
         KillEnemy1();
@@ -112,7 +112,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P6_ReachingMaxXPLevelsUpWithTheClassGainsCappedAndAFullHeal()
+    public void ReachingMaxXPLevelsUpWithTheClassGainsCappedAndAFullHeal()
     {
         game.Command("profile 0");
         Current.SetXP(1800);
@@ -127,7 +127,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P6_NoXPPastLevelFive()
+    public void NoXPPastLevelFive()
     {
         game.Command("profile 0");
         Current.SetLevel(5);
@@ -137,7 +137,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P7_PauseFreezesTheSceneAndTitleKeepsTheSameGameManager()
+    public void PauseFreezesTheSceneAndTitleKeepsTheSameGameManager()
     {
         Play();
         GameManager manager = GameManager.gmInstance;
@@ -166,7 +166,7 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void P8_HealthCanvasesTurnToFaceTheMainCamera()
+    public void HealthCanvasesTurnToFaceTheMainCamera()
     {
         Play();
         game.Command("wait 30");

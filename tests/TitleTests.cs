@@ -4,7 +4,7 @@ using Xunit;
 public class TitleTests : GameTest
 {
     [Fact]
-    public void T1_ProfilesLoadFromTheSaveFileWrittenEmptyWhenMissing()
+    public void ProfilesLoadFromTheSaveFileWrittenEmptyWhenMissing()
     {
         new Game();
         Assert.Empty(Saved().players);
@@ -26,7 +26,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T2_AddProfileSlotsAddSavedProfilesUpToThree()
+    public void AddProfileSlotsAddSavedProfilesUpToThree()
     {
         Game game = new Game();
         string screen = game.Command("profile 0");
@@ -41,7 +41,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T3_SelectingAProfileShowsItAndEnablesPlayAndDelete()
+    public void SelectingAProfileShowsItAndEnablesPlayAndDelete()
     {
         Game game = new Game();
         game.Command("profile 0");
@@ -57,7 +57,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T4_RenamingSavesAndTheButtonFollowsButNeedsAProfile()
+    public void RenamingSavesAndTheButtonFollowsButNeedsAProfile()
     {
         Game game = new Game();
         Assert.Contains("Name field: \"\" (locked)", game.Screen());
@@ -72,7 +72,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T5_ChangingClassShowsItsModelAndSaves()
+    public void ChangingClassShowsItsModelAndSaves()
     {
         Game game = new Game();
         game.Command("profile 0");
@@ -82,7 +82,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T6_StatsMoveByOneWithinZeroToTenAndSave()
+    public void StatsMoveByOneWithinZeroToTenAndSave()
     {
         Game game = new Game();
         game.Command("profile 0");
@@ -99,7 +99,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T7_ColorAndShapeAreSavedAtOnce()
+    public void ColorAndShapeAreSavedAtOnce()
     {
         Game game = new Game();
         game.Command("profile 0");
@@ -110,7 +110,7 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T8_DeleteAsksFirstThenYesRemovesAndNoKeeps()
+    public void DeleteAsksFirstThenYesRemovesAndNoKeeps()
     {
         Game game = new Game();
         game.Command("profile 0");
@@ -139,14 +139,14 @@ public class TitleTests : GameTest
     }
 
     [Fact]
-    public void T9_TheVolumeControlSetsTheGlobalVolume()
+    public void TheVolumeControlSetsTheGlobalVolume()
     {
         Assert.EndsWith("Volume: 0.25", new Game().Command("volume 0.25"));
         Assert.Equal(0.25f, AudioListener.volume);
     }
 
     [Fact]
-    public void T10_PlayNeedsASelectedProfileAndExitQuits()
+    public void PlayNeedsASelectedProfileAndExitQuits()
     {
         Game game = new Game();
         game.Command("profile 0");
